@@ -4,14 +4,15 @@ public class ButtonSounds : MonoBehaviour
 {
     public AudioSource audiosource;
     public AudioClip soundButton;
+    static ButtonSounds first;
 
 
     void Awake()
     {
-        // Persists across scene loads so a click sound is not cut off when a button also changes
-        // the scene.
-        DontDestroyOnLoad(gameObject);
-        audiosource = GetComponent<AudioSource>();
+        // The first copy persists across scene loads so a click sound is not cut off when a button
+        // also changes the scene; later copies play through its source and go with their scene.
+        if (first == null) { first = this; DontDestroyOnLoad(gameObject); }
+        audiosource = first.GetComponent<AudioSource>();
     }
 
     public void SoundButton()

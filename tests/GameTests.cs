@@ -219,6 +219,9 @@ public class GameTests
         Load("Menu");
         Assert.Contains("sound: Click", Run("click ButtonSounds.SoundButton", "click ChangeScene.LoadScene Levels"));
         Assert.True(Get<AudioSource>("ButtonSounds").isPlaying);
+        Load("Menu");
+        Load("Levels");
+        Assert.Single(Engine.objects, o => o.name == "ButtonSounds");
     }
 
     [Fact]
